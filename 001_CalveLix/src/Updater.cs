@@ -40,7 +40,7 @@ namespace CalveLix
 
         public Updater()
 		{
-			current = Assembly.GetAssembly(typeof(MainWindow)).GetName().Version;
+			current = Assembly.GetAssembly(typeof(Updater)).GetName().Version;
 			Console.WriteLine("Current version: " + current.ToString());
 		}
 		
@@ -107,7 +107,7 @@ namespace CalveLix
 					readyForUpdate = true;
 					
 					if (UpdateAvailable != null)
-						UpdateAvailable(this, EventArgs.Empty);
+						UpdateAvailable(this);
 					
 				} else {
 					Console.WriteLine("Available version: " + available.ToString());
@@ -117,7 +117,7 @@ namespace CalveLix
 			catch (Exception e) {
 				Console.WriteLine(e.Message);
 				if (UpdateUnavailable != null)
-					UpdateUnavailable(this, EventArgs.Empty);
+					UpdateUnavailable(this);
 				
 			}
 			finally {

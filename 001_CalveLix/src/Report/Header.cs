@@ -1,14 +1,13 @@
 using System;
 using System.Collections.Generic;
 using PdfSharp.Drawing;
-using ProjectData;
 using System.IO;
 
 namespace CalveLix.Report
 {
     class Header
     {
-        public ProjectProperties Data;
+        public ProjectData.ProjectProperties Data;
 
         public void Render(XGraphics gfx, XRect layoutRectangle)
         {

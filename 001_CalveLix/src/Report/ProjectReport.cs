@@ -5,11 +5,15 @@ using System.Linq;
 using Evaporators;
 using PdfSharp.Drawing;
 using PdfSharp.Drawing.Layout;
+using PdfSharp.Fonts;
 using PdfSharp.Pdf;
 using PdfSharp.Pdf.IO;
+using PdfSharp.Snippets.Font;
 
 namespace CalveLix.Report
 {
+    using AdditionalEquipment = Evaporators.AdditionalEquipment;
+    using Equipment = Evaporators.Equipment;
    
     /// <summary>
     /// Builds the report in one pass: fields must be set before Generate, and the drawing context
@@ -41,6 +45,12 @@ namespace CalveLix.Report
             // Argument order is left, right, top, bottom, so the sides get 30 points and the top
             // and bottom get 20.
             PageMargins = new Margin(30, 30, 20, 20);
+            // PDFsharp finds no fonts by itself; the fallback resolver is set once, before the
+            // first font is made.
+            if (GlobalFontSettings.FallbackFontResolver == null)
+            {
+                GlobalFontSettings.FallbackFontResolver = new FailsafeFontResolver();
+            }
         }
 
         /// <summary>
@@ -543,9 +553,9 @@ namespace CalveLix.Report
             // The unit is placed 2 points after the measured width of the value.
             XPoint unitPoint = new XPoint(nextPoint.X + size.Width+2, nextPoint.Y);
             size = GenerateTextAndReturnSize(unit, unitFont, gfx, unitPoint ); 
-            // The next line advances by the height of the unit text, so a unit font taller than
-            // the label font makes the spacing larger.
-            return new XPoint(start.X, start.Y + size.Height);
+            // The next line advances by the line height of the unit font, also for an empty unit,
+            // so a unit font taller than the label font makes the spacing larger.
+            return new XPoint(start.X, start.Y + unitFont.GetHeight());
         }
 
         private XSize GenerateTextAndReturnSize(string text, XFont textFont, XGraphics gfx, XPoint start)

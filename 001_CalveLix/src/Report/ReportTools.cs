@@ -1,5 +1,6 @@
 using PdfSharp.Drawing;
 using PdfSharp.Drawing.Layout;
+using XFontStyle = PdfSharp.Drawing.XFontStyleEx;
 
 namespace CalveLix.Report
 {
