@@ -38,6 +38,8 @@ namespace CalveLix
 
         private string download = "";
 
+        public string VersionUrl = "http://updates.example/software/calctool/version.xml";
+
         public Updater()
 		{
 			current = Assembly.GetAssembly(typeof(Updater)).GetName().Version;
@@ -72,7 +74,7 @@ namespace CalveLix
 		{	
 			Console.WriteLine("SearchInternetForUpdate");
 			
-			string url = "http://updates.example/software/calctool/version.xml";
+			string url = VersionUrl;
 			
 			XmlTextReader reader = null;
 			try {
