@@ -7,7 +7,8 @@ namespace CalveLix.Report
     class ReportTools
     {
         /// <summary>
-        /// Every font uses this face name; PDF output depends on the font being installed.
+        /// Every font uses this face name; where it is not installed, the fallback font resolver
+        /// that ProjectReport sets supplies a font.
         /// </summary>
         private const string facename = "Calibri";
         public static XPen GetLinePen()
