@@ -238,7 +238,7 @@ namespace CalveLix
           new KeyValuePair<string, UIElement>("Covered when unoccupied", CreateComboBox(Jacuzzi.CoveredWhenUnoccupied, jacuzzi.GetCoveredWhenUnoccupied(), jacuzzi.SetCoveredWhenUnoccupied)),
         };
         JacuzziList.Children.Add(CreateBlock(rows,
-          CreateButton("Remove", (sender, e) => RemoveEvaporator(jacuzzi, projectData.Jacuzzis))));
+          CreateButton("Remove", (sender, e) => RemoveEvaporator(jacuzzi, projectData.Jacuzzis, UpdateJacuzzis))));
       }
     }
 
@@ -254,7 +254,7 @@ namespace CalveLix
           new KeyValuePair<string, UIElement>("Size (m²)", CreateNumberBox(slide.GetSize(), slide.SetSize)),
         };
         SlideList.Children.Add(CreateBlock(rows,
-          CreateButton("Remove", (sender, e) => RemoveEvaporator(slide, projectData.Slides))));
+          CreateButton("Remove", (sender, e) => RemoveEvaporator(slide, projectData.Slides, UpdateSlides))));
       }
     }
 
@@ -287,13 +287,12 @@ namespace CalveLix
       }
     }
 
-    private void RemoveEvaporator<T>(T evaporator, List<T> list) where T : CommonProperties
+    private void RemoveEvaporator<T>(T evaporator, List<T> list, Action updateList) where T : CommonProperties
     {
       if (ConfirmRemoval(evaporator.GetName()))
       {
         list.Remove(evaporator);
-        UpdateJacuzzis();
-        UpdateSlides();
+        updateList();
         UpdateResults();
       }
     }

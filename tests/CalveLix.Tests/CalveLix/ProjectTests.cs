@@ -6,7 +6,7 @@ namespace CalveLix.Tests
 {
     public class ProjectTests
     {
-        private static ProjectData DefaultProject()
+        internal static ProjectData DefaultProject()
         {
             var project = new ProjectData();
             project.PupulateWithDefaultData();

@@ -24,17 +24,10 @@ namespace CalveLix.Tests
             return PdfReader.Open(output, PdfDocumentOpenMode.Import).PageCount;
         }
 
-        private static ProjectData DefaultProject()
-        {
-            var project = new ProjectData();
-            project.PupulateWithDefaultData();
-            return project;
-        }
-
         [Fact]
         public void DefaultProjectIsWrittenAsPdf()
         {
-            var project = DefaultProject();
+            var project = ProjectTests.DefaultProject();
 
             Assert.Equal(1, Generate(project, project.Properties, "A unit", null, null));
         }
@@ -42,7 +35,7 @@ namespace CalveLix.Tests
         [Fact]
         public void ManyPoolsBreakThePage()
         {
-            var project = DefaultProject();
+            var project = ProjectTests.DefaultProject();
             for (int i = 2; i <= 15; i++)
             {
                 project.Pools.Add(new Pool("Pool " + i, project.PoolHall));
@@ -54,7 +47,7 @@ namespace CalveLix.Tests
         [Fact]
         public void FrontAndBackPageInsertedWhenGivenAndSkippedWhenMissing()
         {
-            var project = DefaultProject();
+            var project = ProjectTests.DefaultProject();
 
             Assert.Equal(3, Generate(project, project.Properties, "A unit", "pages/FrontPage.pdf", "pages/BackPage.pdf"));
             Assert.Equal(1, Generate(project, project.Properties, "A unit", "pages/Missing.pdf", null));
@@ -63,7 +56,7 @@ namespace CalveLix.Tests
         [Fact]
         public void WithoutProjectInformationAndDescription()
         {
-            Assert.Equal(1, Generate(DefaultProject(), null, null, null, null));
+            Assert.Equal(1, Generate(ProjectTests.DefaultProject(), null, null, null, null));
         }
     }
 }
