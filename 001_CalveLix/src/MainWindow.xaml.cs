@@ -534,7 +534,16 @@ namespace CalveLix
         MessageBoxResult result = MessageBox.Show(this, "CalveLix " + updater.Available.ToString() + " is available. Download and install it now?", "Update", MessageBoxButton.YesNo);
         if (result == MessageBoxResult.Yes)
         {
-          updater.DownloadAndInstall();
+          try
+          {
+            updater.DownloadAndInstall();
+          }
+          catch (Exception error)
+          {
+            ErrorDialog errorDialog = new ErrorDialog(error.Message);
+            errorDialog.Owner = this;
+            errorDialog.ShowDialog();
+          }
         }
       }));
     }

@@ -38,7 +38,7 @@ namespace CalveLix
 
         private string download = "";
 
-        public string VersionUrl = "http://updates.example/software/calctool/version.xml";
+        public string VersionUrl = "https://updates.example/software/calctool/version.xml";
 
         public Updater()
 		{
@@ -136,6 +136,9 @@ namespace CalveLix
                 Console.WriteLine(installerPath);
                 try
                 {
+                    // The installer is run as it comes, so it is only taken over HTTPS
+                    if (!download.StartsWith("https://", StringComparison.OrdinalIgnoreCase))
+                        throw new WebException("The installer is not served over HTTPS: " + download);
                     using (WebClient Client = new WebClient())
                     {   
                         Client.DownloadFile(download, installerPath);
@@ -145,6 +148,7 @@ namespace CalveLix
                 catch (Exception e)
                 {
                     Console.WriteLine(e.Message);
+                    throw;
                 }
             }
         }

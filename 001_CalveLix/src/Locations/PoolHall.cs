@@ -42,9 +42,9 @@ namespace CalveLix.Locations
         {
             this.volume = other.volume;
             this.hymidity = other.hymidity;
-            // The same Temperature object is assigned, not a new one, so a temperature change
-            // through either instance is seen by both.
-            this.temperature = other.temperature;
+            // The copy keeps its own Temperature object, so a temperature change through either
+            // instance is not seen by the other.
+            this.temperature.SetKelvin(other.temperature.GetKelvin());
         }
         #endregion
 

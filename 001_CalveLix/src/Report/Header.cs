@@ -18,18 +18,22 @@ namespace CalveLix.Report
             {
                 var width = 100;
                 XRect symbolRectangle = new XRect(new XPoint(layoutRectangle.TopLeft.X, layoutRectangle.Top), new XPoint(layoutRectangle.TopLeft.X + width, layoutRectangle.Bottom));
-                XImage image = XImage.FromFile(@"images/foursymbols_transparent.png");
-                double actualHeight = symbolRectangle.Width / image.PixelWidth * image.PixelHeight;
-                gfx.DrawImage(image, symbolRectangle.TopLeft.X, symbolRectangle.TopLeft.Y, width, actualHeight);
+                using (XImage image = XImage.FromFile(@"images/foursymbols_transparent.png"))
+                {
+                    double actualHeight = symbolRectangle.Width / image.PixelWidth * image.PixelHeight;
+                    gfx.DrawImage(image, symbolRectangle.TopLeft.X, symbolRectangle.TopLeft.Y, width, actualHeight);
+                }
             }
 
             if (File.Exists(@"images/zalbelixgroup.png"))
             {
                 var width = 180;
                 XRect logoRectangle = new XRect(new XPoint(layoutRectangle.TopRight.X - width, layoutRectangle.Top), new XPoint(layoutRectangle.TopRight.X, layoutRectangle.Bottom));
-                XImage image = XImage.FromFile(@"images/zalbelixgroup.png");
-                double actualHeight = logoRectangle.Width / image.PixelWidth * image.PixelHeight;
-                gfx.DrawImage(image, logoRectangle.TopRight.X - width, logoRectangle.TopRight.Y, width, actualHeight);
+                using (XImage image = XImage.FromFile(@"images/zalbelixgroup.png"))
+                {
+                    double actualHeight = logoRectangle.Width / image.PixelWidth * image.PixelHeight;
+                    gfx.DrawImage(image, logoRectangle.TopRight.X - width, logoRectangle.TopRight.Y, width, actualHeight);
+                }
             }
 
             XPoint startPoint = new XPoint(layoutRectangle.Left, layoutRectangle.Top + layoutRectangle.Height * 0.4);
@@ -42,13 +46,13 @@ namespace CalveLix.Report
 
             if (Data != null)
             {
-                InsertTextPair("Project name:", ReportTools.Header.GetTextBoldFont(), Data.Name, ReportTools.Header.GetTextRegularFont(), gfx, infoRectangle.TopLeft, XStringFormats.TopLeft, leftSide.X - infoRectangle.TopLeft.X);
+                InsertTextPair("Project name:", ReportTools.Header.GetTextBoldFont(), Data.Name ?? "", ReportTools.Header.GetTextRegularFont(), gfx, infoRectangle.TopLeft, XStringFormats.TopLeft, leftSide.X - infoRectangle.TopLeft.X);
 
-                InsertTextPair("Version:", ReportTools.Header.GetTextBoldFont(), Data.Version, ReportTools.Header.GetTextRegularFont(), gfx, leftSide, XStringFormats.TopLeft);
-                InsertTextPairReversed("Date:", ReportTools.Header.GetTextBoldFont(), Data.Date, ReportTools.Header.GetTextRegularFont(), gfx, infoRectangle.TopRight, XStringFormats.TopRight);
+                InsertTextPair("Version:", ReportTools.Header.GetTextBoldFont(), Data.Version ?? "", ReportTools.Header.GetTextRegularFont(), gfx, leftSide, XStringFormats.TopLeft);
+                InsertTextPairReversed("Date:", ReportTools.Header.GetTextBoldFont(), Data.Date ?? "", ReportTools.Header.GetTextRegularFont(), gfx, infoRectangle.TopRight, XStringFormats.TopRight);
 
-                InsertTextPair("Calculations made by:", ReportTools.Header.GetTextBoldFont(), Data.Auther, ReportTools.Header.GetTextRegularFont(), gfx, infoRectangle.BottomLeft, XStringFormats.BottomLeft, rightSide.X - infoRectangle.TopLeft.X);
-                InsertTextPair("Company:", ReportTools.Header.GetTextBoldFont(), Data.Company, ReportTools.Header.GetTextRegularFont(), gfx, rightSide, XStringFormats.BottomLeft, infoRectangle.Right - rightSide.X);
+                InsertTextPair("Calculations made by:", ReportTools.Header.GetTextBoldFont(), Data.Auther ?? "", ReportTools.Header.GetTextRegularFont(), gfx, infoRectangle.BottomLeft, XStringFormats.BottomLeft, rightSide.X - infoRectangle.TopLeft.X);
+                InsertTextPair("Company:", ReportTools.Header.GetTextBoldFont(), Data.Company ?? "", ReportTools.Header.GetTextRegularFont(), gfx, rightSide, XStringFormats.BottomLeft, infoRectangle.Right - rightSide.X);
             }
 
             gfx.DrawLine(ReportTools.GetLinePen(), layoutRectangle.BottomLeft, layoutRectangle.BottomRight);

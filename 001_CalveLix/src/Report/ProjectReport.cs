@@ -181,11 +181,13 @@ namespace CalveLix.Report
             if (File.Exists(Unit.ImagePath))
             {
                 reportDebug.Highlight(gfx, imageLayoutRectangle);
-                XImage image = XImage.FromFile(Unit.ImagePath);
-                // Scales the image to the column width and keeps its aspect ratio. Example: a
-                // 400×300 pixel image in a 200-point column is drawn 150 points high.
-                double height = (imageLayoutRectangle.Width / image.PixelWidth) * image.PixelHeight;
-                gfx.DrawImage(image, imageLayoutRectangle.Left, imageLayoutRectangle.Top + 10, imageLayoutRectangle.Width, height);
+                using (XImage image = XImage.FromFile(Unit.ImagePath))
+                {
+                    // Scales the image to the column width and keeps its aspect ratio. Example: a
+                    // 400×300 pixel image in a 200-point column is drawn 150 points high.
+                    double height = (imageLayoutRectangle.Width / image.PixelWidth) * image.PixelHeight;
+                    gfx.DrawImage(image, imageLayoutRectangle.Left, imageLayoutRectangle.Top + 10, imageLayoutRectangle.Width, height);
+                }
             }
         }
 
@@ -470,9 +472,9 @@ namespace CalveLix.Report
 
 
         /// <summary>
-        /// Simulates greedy word wrapping to count lines: words are split on single spaces and
-        /// added to the current line while the measured width fits maxWidth. The result is always
-        /// at least 1.
+        /// Simulates greedy word wrapping to count lines: each line break starts a new paragraph,
+        /// as in XTextFormatter, and its words are split on single spaces and added to the current
+        /// line while the measured width fits maxWidth. Each paragraph takes at least 1 line.
         /// </summary>
         private int GetSplittedLineCount(XGraphics gfx, string content, XFont font, double maxWidth)
         {
@@ -495,8 +497,8 @@ namespace CalveLix.Report
                         .ToList());
 
 
-            return
-                content.Split(' ')
+            return content.Split(new[] { "\r\n", "\r", "\n" }, StringSplitOptions.None).Sum(paragraph =>
+                paragraph.Split(' ')
                     .Aggregate(
                         listFor(""),
                     (IList<string> lfeed, string next) =>
@@ -512,7 +514,7 @@ namespace CalveLix.Report
                             return appendtoLast(lfeed, next);
 
                     },
-                    list => list.Count());
+                    list => list.Count()));
         }
 
 

@@ -19,6 +19,18 @@ namespace CalveLix.Tests
         }
 
         [Fact]
+        public void CopyHasItsOwnTemperature()
+        {
+            var hall = new PoolHall();
+            var copy = new PoolHall(hall);
+
+            copy.SetTemperature(25);
+
+            Assert.Equal(30, hall.GetTemperature().GetCelcius(), 10);
+            Assert.Equal(25, copy.GetTemperature().GetCelcius(), 10);
+        }
+
+        [Fact]
         public void RangeChecksThrow()
         {
             var hall = new PoolHall();

@@ -1,4 +1,5 @@
 using System.IO;
+using System.Runtime.Serialization;
 using Evaporators;
 using Xunit;
 
@@ -38,6 +39,8 @@ namespace CalveLix.Tests
             var project = DefaultProject();
             project.Properties.Name = "Hotel";
             project.AdditionalEquipments[0].SetRunningTime(30);
+            project.Jacuzzis.Add(new Jacuzzi("Jacuzzi 1", project.PoolHall));
+            project.Slides.Add(new Slide("Slide 1", project.PoolHall));
             string path = Path.Combine(Path.GetTempPath(), "calvelix-project.clx");
 
             Serializer.Serializer.WriteToBinaryFile(path, project);
@@ -45,6 +48,8 @@ namespace CalveLix.Tests
 
             Assert.Equal("Hotel", opened.Properties.Name);
             Assert.Single(opened.Pools);
+            Assert.Single(opened.Jacuzzis);
+            Assert.Single(opened.Slides);
             Assert.Equal(30, opened.AdditionalEquipments[0].GetRunningTime());
             Assert.Equal(project.GetOccupiedEvaporation(), opened.GetOccupiedEvaporation(), 10);
         }
@@ -62,6 +67,15 @@ namespace CalveLix.Tests
             Assert.Same(opened.PoolHall, opened.Pools[0].GetAmbientAir());
             Assert.Same(opened.Pools[0], opened.AdditionalEquipments[0].GetPool());
             Assert.True(opened.Pools[0].GetOccupiedEvaporation() > before);
+        }
+
+        [Fact]
+        public void OpensOnlyTheProgramsOwnTypes()
+        {
+            string path = Path.Combine(Path.GetTempPath(), "calvelix-foreign.clx");
+            Serializer.Serializer.WriteToBinaryFile(path, new System.Collections.ArrayList());
+
+            Assert.Throws<SerializationException>(() => Serializer.Serializer.ReadFromBinaryFile<ProjectData>(path));
         }
     }
 }

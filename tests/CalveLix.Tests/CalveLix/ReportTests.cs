@@ -1,6 +1,9 @@
 using System.IO;
+using System.Linq;
 using CalveLix.Report;
 using Evaporators;
+using PdfSharp.Pdf.Content;
+using PdfSharp.Pdf.Content.Objects;
 using PdfSharp.Pdf.IO;
 using Xunit;
 
@@ -57,6 +60,32 @@ namespace CalveLix.Tests
         public void WithoutProjectInformationAndDescription()
         {
             Assert.Equal(1, Generate(ProjectTests.DefaultProject(), null, null, null, null));
+        }
+
+        private static int DrawnTexts(string description)
+        {
+            Generate(ProjectTests.DefaultProject(), null, description, null, null);
+            var page = PdfReader.Open(Path.Combine(Path.GetTempPath(), "calvelix-report.pdf"), PdfDocumentOpenMode.Import).Pages[0];
+            return ContentReader.ReadContent(page).OfType<COperator>().Count(op => op.Name == "Tj" || op.Name == "TJ");
+        }
+
+        [Fact]
+        public void DescriptionParagraphsAreAllDrawn()
+        {
+            Assert.Equal(DrawnTexts("First paragraph. Second paragraph. Last paragraph."), DrawnTexts("First paragraph.\nSecond paragraph.\r\nLast paragraph."));
+        }
+
+        [Fact]
+        public void EmptyProjectPropertiesAreWritten()
+        {
+            var project = ProjectTests.DefaultProject();
+            project.Properties.Name = null;
+            project.Properties.Auther = null;
+            project.Properties.Company = null;
+            project.Properties.Version = null;
+            project.Properties.Date = null;
+
+            Assert.Equal(1, Generate(project, project.Properties, "A unit", null, null));
         }
     }
 }

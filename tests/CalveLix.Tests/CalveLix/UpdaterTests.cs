@@ -40,5 +40,23 @@ namespace CalveLix.Tests
             Assert.True(Check(updater, false));
             Assert.False(updater.ReadyForUpdate);
         }
+
+        [Fact]
+        public void InstallerIsOnlyDownloadedOverHttps()
+        {
+            string installer = Path.Combine(Path.GetTempPath(), "calvelix-installer.msi");
+            File.WriteAllText(installer, "installer");
+            string path = Path.Combine(Path.GetTempPath(), "calvelix-local-version.xml");
+            File.WriteAllText(path, "<versions><CalveLix version=\"99.1.0.0\" url=\"" + new Uri(installer).AbsoluteUri + "\" /></versions>");
+            string downloaded = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "CalveLixInstaller.msi");
+            Directory.CreateDirectory(Path.GetDirectoryName(downloaded));
+            File.Delete(downloaded);
+            var updater = new Updater();
+            updater.VersionUrl = path;
+
+            Assert.True(Check(updater, true));
+            Assert.ThrowsAny<Exception>(() => updater.DownloadAndInstall());
+            Assert.False(File.Exists(downloaded));
+        }
     }
 }
