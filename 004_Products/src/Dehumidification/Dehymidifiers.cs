@@ -61,10 +61,10 @@ namespace Products.Dehumidification
                     new CDPFormula(60.0, -0.004000,  0.2755,   -3.1636)
                 }
             );
-            // The small CDP models set only the without-outdoor-air description and only the
-            // with-outdoor-air image. The other two fields are left unset here.
+            // The small CDP models take no outdoor air, so they set only the without-outdoor-air
+            // description and image. The other two fields are left unset here.
             unit.DescriptionWithoutOutdoorAir = CDPWithoutOutdoorAirDescription;
-            unit.ImageWithOutdoorAir = "CDP 40.png";
+            unit.ImageWithoutOutdoorAir = "CDP 40.png";
             unit.UnitSize = GeneraltCapacity.Small;
             UniqueUnitList.Add(unit);
 
@@ -76,7 +76,7 @@ namespace Products.Dehumidification
                 }
             );
             unit.DescriptionWithoutOutdoorAir = CDPWithoutOutdoorAirDescription;
-            unit.ImageWithOutdoorAir = "CDP 50.png";
+            unit.ImageWithoutOutdoorAir = "CDP 50.png";
             unit.UnitSize = GeneraltCapacity.Small;
             UniqueUnitList.Add(unit);
 
@@ -88,7 +88,7 @@ namespace Products.Dehumidification
                 }
             );
             unit.DescriptionWithoutOutdoorAir = CDPWithoutOutdoorAirDescription;
-            unit.ImageWithOutdoorAir = "CDP 70.png";
+            unit.ImageWithoutOutdoorAir = "CDP 70.png";
             unit.UnitSize = GeneraltCapacity.Small;
             UniqueUnitList.Add(unit);
 

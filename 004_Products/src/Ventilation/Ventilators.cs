@@ -59,7 +59,7 @@ namespace Products.Ventilation
 
             // Entries must stay in ascending TotalAirVolumen order, because getUnit returns the
             // first one that exceeds the demand.
-            UniqueUnitNoHeatPumpList.Add(new Ventilator("VelreLia 1 XD", 1200, XDDescription, "VelreLia XD.png", GeneraltCapacity.Small));
+            UniqueUnitNoHeatPumpList.Add(new Ventilator("VelreLia 1 XD", 1201, XDDescription, "VelreLia XD.png", GeneraltCapacity.Small));
             // The odd ratings such as 2001 pair with the strict greater-than in getUnit: a demand
             // of exactly 2000 still selects this unit, not the next one.
             UniqueUnitNoHeatPumpList.Add(new Ventilator("VelreLia 2 XD", 2001, XDDescription, "VelreLia XD.png", GeneraltCapacity.Small));
@@ -87,7 +87,7 @@ namespace Products.Ventilation
 
             // Same ratings and order as the units without heat pump, so both searches pick the
             // same size step for a given demand.
-            UniqueUnitWithHeatPumpList.Add(new Ventilator("VelreLia 1 HP", 1200, HPDescription, "VelreLia HP.png", GeneraltCapacity.Small));
+            UniqueUnitWithHeatPumpList.Add(new Ventilator("VelreLia 1 HP", 1201, HPDescription, "VelreLia HP.png", GeneraltCapacity.Small));
             UniqueUnitWithHeatPumpList.Add(new Ventilator("VelreLia 2 HP", 2001, HPDescription, "VelreLia HP.png", GeneraltCapacity.Small));
             UniqueUnitWithHeatPumpList.Add(new Ventilator("VelreLia 3 HP", 3501, HPDescription, "VelreLia HP.png", GeneraltCapacity.Small));
             UniqueUnitWithHeatPumpList.Add(new Ventilator("VelreLia XWPS/XWPRS 2/4", 4101, XWPSXWPRSDescription, "VelreLia XWPS-XWPRS.png", GeneraltCapacity.Large));

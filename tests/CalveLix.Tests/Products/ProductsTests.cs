@@ -43,6 +43,7 @@ namespace CalveLix.Tests
             Assert.Equal(5.0446, Capacity("CDP 125"), 3);
             Assert.Equal("CDP 125", dehymidifiers.getDehymidifier(4.0, hall).Name);
             Assert.Equal("CDP 70", dehymidifiers.getDehymidifier(2.9, hall).Name);
+            Assert.Equal("CDP 70.png", dehymidifiers.getDehymidifier(2.9, hall).ImageWithoutOutdoorAir);
         }
 
         [Fact]
