@@ -20,11 +20,11 @@ namespace Evaporators
 
         public override void SetWaterTemperature(double value)
         {
-            base.SetWaterTemperature(value);
             if (value < 20 || value > 36)
             {
                 throw new ArgumentOutOfRangeException("Water temperature should be between 20 to 36 °C");
             }
+            base.SetWaterTemperature(value);
         }
 
         public override double GetOccupiedEvaporation()
