@@ -32,7 +32,7 @@ namespace CalveLix
                 // three seconds.
                 System.Threading.Thread.Sleep(3000);
                 // Ps. only UI thread is allowed to accsess UI elements, Calling Dispatch to return it back to the UI thread.
-                Dispatcher.Invoke((Action)(() =>
+                Dispatcher.Invoke(() =>
                 {
                     var mainWindow = new MainWindow();
                     MainWindow = mainWindow;
@@ -41,7 +41,7 @@ namespace CalveLix
                     // down.
                     mainWindow.Show();
                     splashScreen.Close();
-                }));
+                });
             });
         }
 

@@ -529,7 +529,7 @@ namespace CalveLix
     /// </summary>
     private void Updater_UpdateAvailable(object sender)
     {
-      Dispatcher.Invoke((Action)(() =>
+      Dispatcher.Invoke(() =>
       {
         MessageBoxResult result = MessageBox.Show(this, "CalveLix " + updater.Available.ToString() + " is available. Download and install it now?", "Update", MessageBoxButton.YesNo);
         if (result == MessageBoxResult.Yes)
@@ -545,7 +545,7 @@ namespace CalveLix
             errorDialog.ShowDialog();
           }
         }
-      }));
+      });
     }
 
     private void Window_Closed(object sender, EventArgs e)

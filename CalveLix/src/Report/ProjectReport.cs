@@ -415,7 +415,7 @@ namespace CalveLix.Report
 
 
             start = AddSpaceBeforeHeading(start);
-            XPoint end = GetEndOfBlock(start, ReportTools.Content.GetHeaderFont(), ReportTools.Content.GetDataFont(),(double) (linecount+2));
+            XPoint end = GetEndOfBlock(start, ReportTools.Content.GetHeaderFont(), ReportTools.Content.GetDataFont(), linecount+2);
             start = CheckForPageBreak(start, end);
 
             start = GenerateTextAndReturnNextLine("Result", ReportTools.Content.GetHeaderFont(), gfx, start);
@@ -432,7 +432,7 @@ namespace CalveLix.Report
            start = GenerateValuePairAndReturnNextLine("Total", ProjectData.GetOccupiedEvaporation().ToString("N2"), "l/h", ReportTools.Content.GetDataFont(), gfx, start, tabstop);
 
             start.Offset(0, 2);
-            end = GetEndOfBlock(start, ReportTools.Content.GetNameFont(), ReportTools.Content.GetDataFont(), (double)(linecount + 2));
+            end = GetEndOfBlock(start, ReportTools.Content.GetNameFont(), ReportTools.Content.GetDataFont(), linecount + 2);
             start = CheckForPageBreak(start, end);
 
             start = GenerateTextAndReturnNextLine("Water evaporation unoccupied", ReportTools.Content.GetNameFont(), gfx, start);
