@@ -123,8 +123,7 @@ namespace CalveLix
         }
         catch (FormatException)
         {
-          Style invalidTextBox = FindResource("InvalidTextBox") as System.Windows.Style;
-          WaterMushroom.Style = invalidTextBox;
+          WaterMushroom.Style = FindResource("InvalidTextBox") as System.Windows.Style;
           waterMushroomValid = false;
         }
       }
@@ -148,8 +147,7 @@ namespace CalveLix
         }
         catch (ArgumentOutOfRangeException error)
         {
-          Style invalidTextBox = FindResource("InvalidTextBox") as System.Windows.Style;
-          WaterMushroom.Style = invalidTextBox;
+          WaterMushroom.Style = FindResource("InvalidTextBox") as System.Windows.Style;
           waterMushroomValid = false;
           // The dialog shows ParamName of the exception, so the text comes from whatever SetValue
           // put there.
@@ -159,8 +157,7 @@ namespace CalveLix
         }
         catch (FormatException)
         {
-          Style invalidTextBox = FindResource("InvalidTextBox") as System.Windows.Style;
-          WaterMushroom.Style = invalidTextBox;
+          WaterMushroom.Style = FindResource("InvalidTextBox") as System.Windows.Style;
           waterMushroomValid = false;
         }
       }
@@ -276,8 +273,7 @@ namespace CalveLix
       }
       catch (FormatException)
       {
-        Style invalidTextBox = FindResource("InvalidTextBox") as System.Windows.Style;
-        EquipmentRunningTime.Style = invalidTextBox;
+        EquipmentRunningTime.Style = FindResource("InvalidTextBox") as System.Windows.Style;
         equipmentRunningTimeValid = false;
       }
     }
@@ -297,8 +293,7 @@ namespace CalveLix
       }
       catch (ArgumentOutOfRangeException error)
       {
-        Style invalidTextBox = FindResource("InvalidTextBox") as System.Windows.Style;
-        EquipmentRunningTime.Style = invalidTextBox;
+        EquipmentRunningTime.Style = FindResource("InvalidTextBox") as System.Windows.Style;
         equipmentRunningTimeValid = false;
         ErrorDialog errorDialog = new ErrorDialog(error.ParamName);
         errorDialog.Owner = this;
@@ -306,8 +301,7 @@ namespace CalveLix
       }
       catch (FormatException)
       {
-        Style invalidTextBox = FindResource("InvalidTextBox") as System.Windows.Style;
-        EquipmentRunningTime.Style = invalidTextBox;
+        EquipmentRunningTime.Style = FindResource("InvalidTextBox") as System.Windows.Style;
         equipmentRunningTimeValid = false;
       }
     }

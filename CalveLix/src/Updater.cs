@@ -74,11 +74,9 @@ namespace CalveLix
 		{	
 			Console.WriteLine("SearchInternetForUpdate");
 			
-			string url = VersionUrl;
-			
 			XmlTextReader reader = null;
 			try {
-				reader = new XmlTextReader(url);
+				reader = new XmlTextReader(VersionUrl);
 				reader.XmlResolver = null;
 				while (reader.Read()) {
 					switch (reader.NodeType) {

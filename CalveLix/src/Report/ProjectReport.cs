@@ -507,8 +507,7 @@ namespace CalveLix.Report
                         // is not split further.
                         if (!canFitText(lfeed.Last(), next))
                         {
-                            var newList = lfeed.Concat(listFor(next)).ToList();
-                            return newList;
+                            return lfeed.Concat(listFor(next)).ToList();
                         }
                         else
                             return appendtoLast(lfeed, next);

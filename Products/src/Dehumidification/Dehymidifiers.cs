@@ -322,8 +322,7 @@ namespace Products.Dehumidification
         /// </summary>
         public List<Dehymidifier> GetAllDehumidifiers()
         {
-            var combinedUnits = UniqueUnitList.Concat(CombinedUnitList);
-            return combinedUnits.ToList();
+            return UniqueUnitList.Concat(CombinedUnitList).ToList();
         }
         /// <summary>
         /// Returns the smallest-listed unit whose capacity at the hall's temperature and humidity
@@ -332,10 +331,9 @@ namespace Products.Dehumidification
         /// </summary>
         public Dehymidifier getDehymidifier(double evaporation, IAir poolHall)
         {
-            var combinedUnits = UniqueUnitList.Concat(CombinedUnitList);
             // ToList snapshots the sequence, so changes to the lists during the loop do not affect
             // the iteration.
-            foreach (var unit in combinedUnits.ToList())
+            foreach (var unit in UniqueUnitList.Concat(CombinedUnitList).ToList())
             {
                 var capacity = unit.getCapacity(poolHall.GetTemperature(), poolHall.GetHymidity());
                 if (capacity > evaporation)
@@ -350,8 +348,7 @@ namespace Products.Dehumidification
         /// </summary>
         public Dehymidifier getDehymidifier(double requiredAirCapacity, double evaporation, IAir poolHall)
         {
-            var combinedUnits = UniqueUnitList.Concat(CombinedUnitList);
-            foreach (var unit in combinedUnits.ToList())
+            foreach (var unit in UniqueUnitList.Concat(CombinedUnitList).ToList())
             {
                 var capacity = unit.getCapacity(poolHall.GetTemperature(), poolHall.GetHymidity());
                 var airCapacity = unit.TotalAirVolumen;
@@ -377,8 +374,7 @@ namespace Products.Dehumidification
         /// </summary>
         public Dehymidifier getDehymidifier(double evaporation, IAir poolHall, IAir outsideAir)
         {
-            var combinedUnits = UniqueUnitList.Concat(CombinedUnitList);
-            foreach (var unit in combinedUnits.ToList())
+            foreach (var unit in UniqueUnitList.Concat(CombinedUnitList).ToList())
             {
                 var capacity = unit.getCapacity(poolHall.GetTemperature(), poolHall.GetHymidity(), GetOutdoorAirDehumidificationFactor(outsideAir, poolHall));
                 if (capacity > evaporation)
@@ -393,8 +389,7 @@ namespace Products.Dehumidification
         /// </summary>
         public Dehymidifier getDehymidifier(double requiredAirCapacity, double evaporation, IAir poolHall, IAir outsideAir)
         {
-            var combinedUnits = UniqueUnitList.Concat(CombinedUnitList);
-            foreach (var unit in combinedUnits.ToList())
+            foreach (var unit in UniqueUnitList.Concat(CombinedUnitList).ToList())
             {
                 var capacity = unit.getCapacity(poolHall.GetTemperature(), poolHall.GetHymidity(), GetOutdoorAirDehumidificationFactor(outsideAir, poolHall));
                 var airCapacity = unit.TotalAirVolumen;
