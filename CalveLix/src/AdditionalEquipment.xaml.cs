@@ -3,6 +3,7 @@ using System.Windows;
 using System.Windows.Controls;
 using Evaporators;
 using Evaporators.Equipment;
+using EquipmentType = Evaporators.AdditionalEquipment.Type;
 
 namespace CalveLix
 {
@@ -65,7 +66,7 @@ namespace CalveLix
     }
 
     /// <summary>
-    /// Identifiers 0 and 2 to 10 must exist in ConstantEquipmentList and 1 in
+    /// Every type but WaterMushroom must exist in ConstantEquipmentList and WaterMushroom in
     /// MultiplierEquipmentList; Find returns null for a missing entry and the call on it then
     /// throws.
     /// </summary>
@@ -73,17 +74,17 @@ namespace CalveLix
     {
       // Setting SelectedIndex here fires the SelectionChanged handlers, which write the same value
       // back into formDataEquipment.
-      WildWaterChannel.SelectedIndex = boolToSelectedIndex(formDataEquipment.ConstantEquipmentList.Find(x => x.Identifier == 0).GetInstalled());
-      WaterMushroom.Text = formDataEquipment.MultiplierEquipmentList.Find(x => x.Identifier == 1).GetValue().ToString();
-      CounterCurrentSwimmingFacility.SelectedIndex = boolToSelectedIndex(formDataEquipment.ConstantEquipmentList.Find(x => x.Identifier == 2).GetInstalled());
-      NeckMassageShower.SelectedIndex = boolToSelectedIndex(formDataEquipment.ConstantEquipmentList.Find(x => x.Identifier == 3).GetInstalled());
-      UnderwaterJets.SelectedIndex = boolToSelectedIndex(formDataEquipment.ConstantEquipmentList.Find(x => x.Identifier == 4).GetInstalled());
-      BubbleFountain.SelectedIndex = boolToSelectedIndex(formDataEquipment.ConstantEquipmentList.Find(x => x.Identifier == 5).GetInstalled());
-      Geyser.SelectedIndex = boolToSelectedIndex(formDataEquipment.ConstantEquipmentList.Find(x => x.Identifier == 6).GetInstalled());
-      ChildrenSlide.SelectedIndex = boolToSelectedIndex(formDataEquipment.ConstantEquipmentList.Find(x => x.Identifier == 7).GetInstalled());
-      MassageArea.SelectedIndex = boolToSelectedIndex(formDataEquipment.ConstantEquipmentList.Find(x => x.Identifier == 8).GetInstalled());
-      Lounger.SelectedIndex = boolToSelectedIndex(formDataEquipment.ConstantEquipmentList.Find(x => x.Identifier == 9).GetInstalled());
-      Seat.SelectedIndex = boolToSelectedIndex(formDataEquipment.ConstantEquipmentList.Find(x => x.Identifier == 10).GetInstalled());
+      WildWaterChannel.SelectedIndex = boolToSelectedIndex(formDataEquipment.ConstantEquipmentList.Find(x => x.Identifier == (int)EquipmentType.WildWaterChannel).GetInstalled());
+      WaterMushroom.Text = formDataEquipment.MultiplierEquipmentList.Find(x => x.Identifier == (int)EquipmentType.WaterMushroom).GetValue().ToString();
+      CounterCurrentSwimmingFacility.SelectedIndex = boolToSelectedIndex(formDataEquipment.ConstantEquipmentList.Find(x => x.Identifier == (int)EquipmentType.CounterCurrentSwimmingFacility).GetInstalled());
+      NeckMassageShower.SelectedIndex = boolToSelectedIndex(formDataEquipment.ConstantEquipmentList.Find(x => x.Identifier == (int)EquipmentType.NeckMassageShower).GetInstalled());
+      UnderwaterJets.SelectedIndex = boolToSelectedIndex(formDataEquipment.ConstantEquipmentList.Find(x => x.Identifier == (int)EquipmentType.UnderwaterJets).GetInstalled());
+      BubbleFountain.SelectedIndex = boolToSelectedIndex(formDataEquipment.ConstantEquipmentList.Find(x => x.Identifier == (int)EquipmentType.BubbleFountain).GetInstalled());
+      Geyser.SelectedIndex = boolToSelectedIndex(formDataEquipment.ConstantEquipmentList.Find(x => x.Identifier == (int)EquipmentType.Geyser).GetInstalled());
+      ChildrenSlide.SelectedIndex = boolToSelectedIndex(formDataEquipment.ConstantEquipmentList.Find(x => x.Identifier == (int)EquipmentType.ChildrenSlide).GetInstalled());
+      MassageArea.SelectedIndex = boolToSelectedIndex(formDataEquipment.ConstantEquipmentList.Find(x => x.Identifier == (int)EquipmentType.MassageArea).GetInstalled());
+      Lounger.SelectedIndex = boolToSelectedIndex(formDataEquipment.ConstantEquipmentList.Find(x => x.Identifier == (int)EquipmentType.Lounger).GetInstalled());
+      Seat.SelectedIndex = boolToSelectedIndex(formDataEquipment.ConstantEquipmentList.Find(x => x.Identifier == (int)EquipmentType.Seat).GetInstalled());
       EquipmentRunningTime.Text = formDataEquipment.GetRunningTime().ToString();
     }
 
@@ -91,7 +92,7 @@ namespace CalveLix
     {
       if (formDataEquipment != null)
       {
-        ConstantEquipment equipment = formDataEquipment.ConstantEquipmentList.Find(x => x.Identifier == 0);
+        ConstantEquipment equipment = formDataEquipment.ConstantEquipmentList.Find(x => x.Identifier == (int)EquipmentType.WildWaterChannel);
         equipment.SetInstalled(selectedIndexToBool(WildWaterChannel.SelectedIndex));
         Console.WriteLine(equipment.GetName() + ": " + equipment.GetInstalled().ToString());
       }
@@ -110,7 +111,7 @@ namespace CalveLix
           // Double.Parse uses the current culture, so the decimal separator depends on the system
           // settings, and the count accepts fractions such as 2.5.
           double value = Double.Parse(WaterMushroom.Text);
-          MultiplierEquipment equipment = formDataEquipment.MultiplierEquipmentList.Find(x => x.Identifier == 1);
+          MultiplierEquipment equipment = formDataEquipment.MultiplierEquipmentList.Find(x => x.Identifier == (int)EquipmentType.WaterMushroom);
           equipment.SetValue(value);
           WaterMushroom.ClearValue(TextBox.StyleProperty);
           waterMushroomValid = true;
@@ -140,7 +141,7 @@ namespace CalveLix
         try
         {
           double value = Double.Parse(WaterMushroom.Text);
-          MultiplierEquipment equipment = formDataEquipment.MultiplierEquipmentList.Find(x => x.Identifier == 1);
+          MultiplierEquipment equipment = formDataEquipment.MultiplierEquipmentList.Find(x => x.Identifier == (int)EquipmentType.WaterMushroom);
           equipment.SetValue(value);
           WaterMushroom.ClearValue(TextBox.StyleProperty);
           waterMushroomValid = true;
@@ -167,7 +168,7 @@ namespace CalveLix
     {
       if (formDataEquipment != null)
       {
-        ConstantEquipment equipment = formDataEquipment.ConstantEquipmentList.Find(x => x.Identifier == 2);
+        ConstantEquipment equipment = formDataEquipment.ConstantEquipmentList.Find(x => x.Identifier == (int)EquipmentType.CounterCurrentSwimmingFacility);
         equipment.SetInstalled(selectedIndexToBool(CounterCurrentSwimmingFacility.SelectedIndex));
         Console.WriteLine(equipment.GetName() + ": " + equipment.GetInstalled().ToString());
       }
@@ -177,7 +178,7 @@ namespace CalveLix
     {
       if (formDataEquipment != null)
       {
-        ConstantEquipment equipment = formDataEquipment.ConstantEquipmentList.Find(x => x.Identifier == 3);
+        ConstantEquipment equipment = formDataEquipment.ConstantEquipmentList.Find(x => x.Identifier == (int)EquipmentType.NeckMassageShower);
         equipment.SetInstalled(selectedIndexToBool(NeckMassageShower.SelectedIndex));
         Console.WriteLine(equipment.GetName() + ": " + equipment.GetInstalled().ToString());
       }
@@ -187,7 +188,7 @@ namespace CalveLix
     {
       if (formDataEquipment != null)
       {
-        ConstantEquipment equipment = formDataEquipment.ConstantEquipmentList.Find(x => x.Identifier == 4);
+        ConstantEquipment equipment = formDataEquipment.ConstantEquipmentList.Find(x => x.Identifier == (int)EquipmentType.UnderwaterJets);
         equipment.SetInstalled(selectedIndexToBool(UnderwaterJets.SelectedIndex));
         Console.WriteLine(equipment.GetName() + ": " + equipment.GetInstalled().ToString());
       }
@@ -197,7 +198,7 @@ namespace CalveLix
     {
       if (formDataEquipment != null)
       {
-        ConstantEquipment equipment = formDataEquipment.ConstantEquipmentList.Find(x => x.Identifier == 5);
+        ConstantEquipment equipment = formDataEquipment.ConstantEquipmentList.Find(x => x.Identifier == (int)EquipmentType.BubbleFountain);
         equipment.SetInstalled(selectedIndexToBool(BubbleFountain.SelectedIndex));
         Console.WriteLine(equipment.GetName() + ": " + equipment.GetInstalled().ToString());
       }
@@ -207,7 +208,7 @@ namespace CalveLix
     {
       if (formDataEquipment != null)
       {
-        ConstantEquipment equipment = formDataEquipment.ConstantEquipmentList.Find(x => x.Identifier == 6);
+        ConstantEquipment equipment = formDataEquipment.ConstantEquipmentList.Find(x => x.Identifier == (int)EquipmentType.Geyser);
         equipment.SetInstalled(selectedIndexToBool(Geyser.SelectedIndex));
         Console.WriteLine(equipment.GetName() + ": " + equipment.GetInstalled().ToString());
       }
@@ -217,7 +218,7 @@ namespace CalveLix
     {
       if (formDataEquipment != null)
       {
-        ConstantEquipment equipment = formDataEquipment.ConstantEquipmentList.Find(x => x.Identifier == 7);
+        ConstantEquipment equipment = formDataEquipment.ConstantEquipmentList.Find(x => x.Identifier == (int)EquipmentType.ChildrenSlide);
         equipment.SetInstalled(selectedIndexToBool(ChildrenSlide.SelectedIndex));
         Console.WriteLine(equipment.GetName() + ": " + equipment.GetInstalled().ToString());
       }
@@ -227,7 +228,7 @@ namespace CalveLix
     {
       if (formDataEquipment != null)
       {
-        ConstantEquipment equipment = formDataEquipment.ConstantEquipmentList.Find(x => x.Identifier == 8);
+        ConstantEquipment equipment = formDataEquipment.ConstantEquipmentList.Find(x => x.Identifier == (int)EquipmentType.MassageArea);
         equipment.SetInstalled(selectedIndexToBool(MassageArea.SelectedIndex));
         Console.WriteLine(equipment.GetName() + ": " + equipment.GetInstalled().ToString());
       }
@@ -237,7 +238,7 @@ namespace CalveLix
     {
       if (formDataEquipment != null)
       {
-        ConstantEquipment equipment = formDataEquipment.ConstantEquipmentList.Find(x => x.Identifier == 9);
+        ConstantEquipment equipment = formDataEquipment.ConstantEquipmentList.Find(x => x.Identifier == (int)EquipmentType.Lounger);
         equipment.SetInstalled(selectedIndexToBool(Lounger.SelectedIndex));
         Console.WriteLine(equipment.GetName() + ": " + equipment.GetInstalled().ToString());
       }
@@ -247,7 +248,7 @@ namespace CalveLix
     {
       if (formDataEquipment != null)
       {
-        ConstantEquipment equipment = formDataEquipment.ConstantEquipmentList.Find(x => x.Identifier == 10);
+        ConstantEquipment equipment = formDataEquipment.ConstantEquipmentList.Find(x => x.Identifier == (int)EquipmentType.Seat);
         equipment.SetInstalled(selectedIndexToBool(Seat.SelectedIndex));
         Console.WriteLine(equipment.GetName() + ": " + equipment.GetInstalled().ToString());
       }
