@@ -92,8 +92,8 @@ namespace Evaporators
         {
             // Weights 40 for the running minutes and 7 for the rest. For the default 15 min:
             // 40*0.25 + 7*0.75 = 15.25.
-            double manualCoefficient = 40.0 * (GetRunningTime() /60.0)  + 7.0 * ((60.0 - GetRunningTime()) / 60.0);
-            return Core.Calculation.GetEvaporation(this.GetAmbientAir(), this.GetWaterTemperature(), manualCoefficient, this.GetSize());
+            double waterTransferCoefficient = 40.0 * (GetRunningTime() /60.0)  + 7.0 * ((60.0 - GetRunningTime()) / 60.0);
+            return Core.Calculation.GetEvaporation(this.GetAmbientAir(), this.GetWaterTemperature(), waterTransferCoefficient, this.GetSize());
         }
 
         public override double GetUnOccupiedEvaporation()

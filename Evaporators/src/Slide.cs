@@ -29,8 +29,8 @@ namespace Evaporators
 
         public override double GetOccupiedEvaporation()
         {
-            double manualCoefficient = 50;
-            return Core.Calculation.GetEvaporation(this.GetAmbientAir(), this.GetWaterTemperature(), manualCoefficient, this.GetSize());
+            double waterTransferCoefficient = 50;
+            return Core.Calculation.GetEvaporation(this.GetAmbientAir(), this.GetWaterTemperature(), waterTransferCoefficient, this.GetSize());
         }
 
         /// <summary>

@@ -205,10 +205,10 @@ namespace CalveLix.Report
             start = GenerateRoomData(start, textLayoutRectangle.Width);
             start = GeneratePools(start, textLayoutRectangle.Width);
             start = GenerateAdditionalEquipment(start, textLayoutRectangle.Width);
-            start = GenetateJazzucies(start, textLayoutRectangle.Width);
+            start = GenerateJacuzzis(start, textLayoutRectangle.Width);
             start = GenerateSlides(start, textLayoutRectangle.Width);
             start = GenerateAbsWaterConstants(start, textLayoutRectangle.Width);
-            start = GenerateRestults(start, textLayoutRectangle.Width);
+            start = GenerateResults(start, textLayoutRectangle.Width);
 
             start = GenerateSelectedUnit(start, textLayoutRectangle.Width);
             // The description uses the full width between header and footer, not just the label
@@ -334,7 +334,7 @@ namespace CalveLix.Report
             return start;
         }
         
-        private XPoint GenetateJazzucies(XPoint start, double tabstop)
+        private XPoint GenerateJacuzzis(XPoint start, double tabstop)
         {
 
             // Sections with no entries are skipped completely, including their heading.
@@ -399,7 +399,7 @@ namespace CalveLix.Report
             return start;
         }
         
-        private XPoint GenerateRestults(XPoint start, double tabstop)
+        private XPoint GenerateResults(XPoint start, double tabstop)
         {
 
             int linecount = 0;
