@@ -19,7 +19,7 @@ namespace CalveLix.Report
         public static XBrush GetTextBrush()
         {
 
-            return new XSolidBrush(new XColor { R = 64, G = 65, B = 72, A = 1 }); ;
+            return new XSolidBrush(new XColor { R = 64, G = 65, B = 72, A = 1 });
         }
 
         public class Header
@@ -57,7 +57,7 @@ namespace CalveLix.Report
             }
             public static XBrush GetTextBrush()
             {
-                return new XSolidBrush(new XColor { R = 255, G = 255, B = 255, A = 1 }); ;
+                return new XSolidBrush(new XColor { R = 255, G = 255, B = 255, A = 1 });
             }
         }
 
