@@ -331,9 +331,9 @@ namespace Products.Dehumidification
         /// </summary>
         public Dehymidifier getDehymidifier(double evaporation, IAir poolHall)
         {
-            // ToList snapshots the sequence, so changes to the lists during the loop do not affect
-            // the iteration.
-            foreach (var unit in UniqueUnitList.Concat(CombinedUnitList).ToList())
+            // GetAllDehumidifiers returns a new list, so changes to the lists during the loop do
+            // not affect the iteration.
+            foreach (var unit in GetAllDehumidifiers())
             {
                 var capacity = unit.getCapacity(poolHall.GetTemperature(), poolHall.GetHymidity());
                 if (capacity > evaporation)
@@ -348,7 +348,7 @@ namespace Products.Dehumidification
         /// </summary>
         public Dehymidifier getDehymidifier(double requiredAirCapacity, double evaporation, IAir poolHall)
         {
-            foreach (var unit in UniqueUnitList.Concat(CombinedUnitList).ToList())
+            foreach (var unit in GetAllDehumidifiers())
             {
                 var capacity = unit.getCapacity(poolHall.GetTemperature(), poolHall.GetHymidity());
                 var airCapacity = unit.TotalAirVolumen;
@@ -374,7 +374,7 @@ namespace Products.Dehumidification
         /// </summary>
         public Dehymidifier getDehymidifier(double evaporation, IAir poolHall, IAir outsideAir)
         {
-            foreach (var unit in UniqueUnitList.Concat(CombinedUnitList).ToList())
+            foreach (var unit in GetAllDehumidifiers())
             {
                 var capacity = unit.getCapacity(poolHall.GetTemperature(), poolHall.GetHymidity(), GetOutdoorAirDehumidificationFactor(outsideAir, poolHall));
                 if (capacity > evaporation)
@@ -389,7 +389,7 @@ namespace Products.Dehumidification
         /// </summary>
         public Dehymidifier getDehymidifier(double requiredAirCapacity, double evaporation, IAir poolHall, IAir outsideAir)
         {
-            foreach (var unit in UniqueUnitList.Concat(CombinedUnitList).ToList())
+            foreach (var unit in GetAllDehumidifiers())
             {
                 var capacity = unit.getCapacity(poolHall.GetTemperature(), poolHall.GetHymidity(), GetOutdoorAirDehumidificationFactor(outsideAir, poolHall));
                 var airCapacity = unit.TotalAirVolumen;
